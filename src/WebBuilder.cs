@@ -36,7 +36,6 @@ public class WebBuilder : MonoBehaviour
                 lastWebNode.transform.position = startNode.transform.position;
                 lastWebNode.transform.parent = gameObject.transform;
                 lastWebNode.GetComponent<ConfigurableJoint>().connectedBody = startNode.GetComponent<Rigidbody>();
-                currentNode = lastWebNode;
                 
                 Vector3 distanceDiff = startNode.transform.position - endNode.transform.position;
                 // About one link per 2 units, at least one: a 9-unit gap gives 4, since 4.5 is
