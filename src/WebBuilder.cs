@@ -26,16 +26,16 @@ public class WebBuilder : MonoBehaviour
             if (endNode == null && node != startNode){
                 endNode = node;
 
-                GameObject gameObject = new GameObject();
-                gameObject.name = "WebString";
+                GameObject webString = new GameObject();
+                webString.name = "WebString";
 
-                WebNode lastWebNode = Instantiate(webNode);
-                WebNode currentNode = lastWebNode;
+                WebNode firstWebNode = Instantiate(webNode);
+                WebNode currentNode = firstWebNode;
                 WebNode endWebNode = Instantiate(webNode);
 
-                lastWebNode.transform.position = startNode.transform.position;
-                lastWebNode.transform.parent = gameObject.transform;
-                lastWebNode.GetComponent<ConfigurableJoint>().connectedBody = startNode.GetComponent<Rigidbody>();
+                firstWebNode.transform.position = startNode.transform.position;
+                firstWebNode.transform.parent = webString.transform;
+                firstWebNode.GetComponent<ConfigurableJoint>().connectedBody = startNode.GetComponent<Rigidbody>();
                 
                 Vector3 distanceDiff = startNode.transform.position - endNode.transform.position;
                 // About one link per 2 units, at least one: a 9-unit gap gives 4, since 4.5 is
@@ -47,7 +47,7 @@ public class WebBuilder : MonoBehaviour
                 for (int i = 0; i  < numNodes-1; i++){
                     WebNode web = Instantiate(webNode);
                     web.name = "Web " + i;
-                    currentNode.transform.parent = gameObject.transform;
+                    currentNode.transform.parent = webString.transform;
 
                     web.transform.position = currentNode.transform.position - posDiff;
                     web.GetComponent<ConfigurableJoint>().connectedBody = currentNode.GetComponent<Rigidbody>();
@@ -56,10 +56,10 @@ public class WebBuilder : MonoBehaviour
                     currentNode.GetComponent<LineUpdater>().targetTransform = web.transform;
                     currentNode = web;
                 }
-                currentNode.transform.parent = gameObject.transform;
+                currentNode.transform.parent = webString.transform;
 
                 endWebNode.transform.position = currentNode.transform.position - posDiff;
-                endWebNode.transform.parent = gameObject.transform;
+                endWebNode.transform.parent = webString.transform;
                 endWebNode.GetComponent<ConfigurableJoint>().connectedBody = currentNode.GetComponent<Rigidbody>();
 
                 currentNode.GetComponent<LineUpdater>().targetTransform = endWebNode.transform;
